@@ -294,6 +294,7 @@ public class MapEditorCanvas : MonoBehaviour {
         // that were made in that folder.
         PathMapForGame.pathFileMap= Path.Combine(Application.dataPath, name + ".json");
         File.WriteAllText(Path.Combine(Application.dataPath, "SavedMapsForGame.json"), JsonUtility.ToJson(PathMapForGame));
+        NameMapGameToDelete = PathMapForGame;
     }
    
     public void DialogOverWrite()
