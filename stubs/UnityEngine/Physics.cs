@@ -15,9 +15,10 @@ namespace UnityEngine
 
         internal bool Overlaps(Collider other)
         {
+            Vector3 low = min, high = max, otherLow = other.min, otherHigh = other.max;
             for (int axis = 0; axis < 3; axis++)
             {
-                if (min[axis] >= other.max[axis] || other.min[axis] >= max[axis])
+                if (low[axis] >= otherHigh[axis] || otherLow[axis] >= high[axis])
                 {
                     return false;
                 }
@@ -27,9 +28,10 @@ namespace UnityEngine
 
         internal bool Holds(Vector3 point)
         {
+            Vector3 low = min, high = max;
             for (int axis = 0; axis < 3; axis++)
             {
-                if (point[axis] < min[axis] || point[axis] > max[axis])
+                if (point[axis] < low[axis] || point[axis] > high[axis])
                 {
                     return false;
                 }
@@ -41,17 +43,18 @@ namespace UnityEngine
         internal float? Entry(Vector3 origin, Vector3 direction)
         {
             float near = 0, far = float.PositiveInfinity;
+            Vector3 low = min, high = max;
             for (int axis = 0; axis < 3; axis++)
             {
                 if (direction[axis] == 0)
                 {
-                    if (origin[axis] < min[axis] || origin[axis] > max[axis])
+                    if (origin[axis] < low[axis] || origin[axis] > high[axis])
                     {
                         return null;
                     }
                     continue;
                 }
-                float a = (min[axis] - origin[axis]) / direction[axis], b = (max[axis] - origin[axis]) / direction[axis];
+                float a = (low[axis] - origin[axis]) / direction[axis], b = (high[axis] - origin[axis]) / direction[axis];
                 near = Math.Max(near, Math.Min(a, b));
                 far = Math.Min(far, Math.Max(a, b));
                 if (near > far)
