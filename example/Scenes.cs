@@ -103,9 +103,10 @@ public static class Scenes
             "MapEditorFlagPlayer", "MapEditorFlagEnemy", "MapEditorPlaceTankPlayer", "MapEditorPlaceTankEnemy",
             "MapEditorPlaceTankAlly", "wall"
         };
+        var panel = new GameObject("Palette");
         for (int i = 0; i < palette.Length; i++)
         {
-            Box(new GameObject(palette[i]), 0.8f, 0.5f).transform.position = new Vector3(2 * i, 0, 11);
+            Box(Child(panel, palette[i]), 0.8f, 0.5f).transform.position = new Vector3(2 * i, 0, 11);
         }
 
         var manager = MainCamera().AddComponent<MapEditorManager>();

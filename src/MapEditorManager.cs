@@ -36,8 +36,8 @@ public class MapEditorManager : MonoBehaviour
     public Transform TankPlayerDetect; //проверка наличия танка игрока на поле
 
     /// <summary>
-    /// Start moves these cursors while laying out cells, so after Start they no longer hold the
-    /// values set in the Inspector.
+    /// Start moves these cursors while laying out cells, so after Start StartPosX no longer holds
+    /// the value set in the Inspector.
     /// </summary>
     public float StartPosX, StartPosZ; //начальная позиция на игровом поле
 
@@ -78,6 +78,7 @@ public class MapEditorManager : MonoBehaviour
         // Set before any file is read; if a file is loaded, FromJson replaces sv and this value
         // with it.
         sv.CountEnemyTank = 8;
+        float firstPosZ = StartPosZ;
         //генерация игрового поля
         for (int j = 0; j < 20; j++) //H
         {
@@ -97,9 +98,8 @@ public class MapEditorManager : MonoBehaviour
             }
 
             StartPosX += 1;
-            // Z restarts at 0 rather than at its Inspector value, so only the first row starts
-            // from StartPosZ.
-            StartPosZ = 0;
+            // Z restarts at its Inspector value, so every row starts from StartPosZ.
+            StartPosZ = firstPosZ;
         }
 
         sv.NumberCurrentEnemyTank = 0;
@@ -279,16 +279,16 @@ public class MapEditorManager : MonoBehaviour
                 // Ground cells are never deleted, so the grid keeps all its cells.
                 if (hitDelete.transform.name != "grain(Clone)")
                 {
-                    if (hitDelete.transform.name == "MapEditorFlagPlayer")
+                    if (hitDelete.transform.name == "MapEditorFlagPlayer" && hitDelete.transform.parent == PlayerFlagDetect)
                     {
                         // Flags are removed through their parent, so the hit collider must be a
-                        // child of the flag object.
+                        // child of the placed flag, not the palette item of the same name.
                         Destroy(hitDelete.transform.parent.gameObject);
                         // Position 0, 0 stands for an unplaced flag in the saved record.
                         sv.PlayerFlag_X = 0;
                         sv.PlayerFlag_Z = 0;
                     }
-                    else if (hitDelete.transform.name == "MapEditorFlagEnemy")
+                    else if (hitDelete.transform.name == "MapEditorFlagEnemy" && hitDelete.transform.parent == EnemyFlagDetect)
                     {
                         Destroy(hitDelete.transform.parent.gameObject);
                         sv.EnemyFlag_X = 0;
@@ -347,9 +347,10 @@ public class MapEditorManager : MonoBehaviour
 
                         sv.NumberWall--;
                     }
-                    else
+                    else if (hitDelete.transform.name.EndsWith("(Clone)"))
                     {
-                        // Any other hit object is destroyed with no change to sv.
+                        // Any other placed object is destroyed with no change to sv. Palette items
+                        // are not clones, so they stay.
                         Destroy(hitDelete.transform.gameObject);
                     }
                 }

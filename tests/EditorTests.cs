@@ -99,6 +99,20 @@ public class EditorTests : GameTest
     }
 
     [Fact]
+    public void TheRightButtonLeavesThePaletteAndThePlacedFlagsAlone()
+    {
+        var palette = Engine.Objects.Where(o => o.transform.position.z == 11).ToArray();
+        Assert.Equal(6, palette.Length);
+        for (int x = 0; x <= 10; x += 2)
+        {
+            Remove(x, 11);
+        }
+        Assert.All(palette, item => Assert.True(item != null));
+        Assert.Equal((0, 9, 19, 0), (Manager.sv.PlayerFlag_X, Manager.sv.PlayerFlag_Z, Manager.sv.EnemyFlag_X, Manager.sv.EnemyFlag_Z));
+        Assert.Equal((1, 1), (Count("FlagPlayer(Clone)"), Count("FlagEnemy(Clone)")));
+    }
+
+    [Fact]
     public void SavingUnderANewNameWritesTheMapListsItAndSelectsIt()
     {
         Remove(2, 9);
