@@ -125,6 +125,11 @@ public class GameManagerScript : MonoBehaviour
     void Update()
     {
         // переключить расположение камеры при клике по крестику, а при уничтожении отобразить карту;
+        // A respawned tank is a new object, so it is taken from the spawn point once it is there.
+        if (UnitPlayer == null && !PlayerTank.gameObject.GetComponent<PlaceSpawnPlayerTankScript>().PlayerDestroyed)
+        {
+            UnitPlayer = PlayerTank.gameObject.GetComponent<PlaceSpawnPlayerTankScript>().PlayerTank.gameObject;
+        }
         if (ViewCamera && !PlayerTank.gameObject.GetComponent<PlaceSpawnPlayerTankScript>().PlayerDestroyed &&
             UnitPlayer != null)
         {

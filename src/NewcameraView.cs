@@ -32,6 +32,11 @@ public class NewcameraView : MonoBehaviour
 
     public void FixedUpdate()
     {
+        // A respawned tank is a new object, so it is taken from the spawn point once it is there.
+        if (UnitPlayer == null && !GetComponent<GameManagerScript>().PlayerTank.GetComponent<PlaceSpawnPlayerTankScript>().PlayerDestroyed)
+        {
+            UnitPlayer = GetComponent<GameManagerScript>().PlayerTank.GetComponent<PlaceSpawnPlayerTankScript>().PlayerTank.gameObject;
+        }
         // Unity's null check is also true after the tank is destroyed, so the fixed view is used
         // while the player is respawning.
         if (UnitPlayer != null)
@@ -43,7 +48,7 @@ public class NewcameraView : MonoBehaviour
         else
         {
             transform.position = new Vector3(10, 15, -1.8f);
-            transform.rotation = new Quaternion(70.5f,0,0,0);
+            transform.rotation = Quaternion.Euler(70.5f,0,0);
         }
     }
 }

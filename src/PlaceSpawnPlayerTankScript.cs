@@ -26,8 +26,6 @@ public class PlaceSpawnPlayerTankScript : MonoBehaviour
         if (PlayerDestroyed == true)
         {
             TimeToRestartPlayer += Time.deltaTime;
-            // The camera reads PlayerTank only in its Start, so it does not follow a respawned
-            // tank.
             if (TimeToRestartPlayer >= 2)
             {
                 PlayerTank = Instantiate(PlayerTankPrefab, this.transform.position, Quaternion.identity);

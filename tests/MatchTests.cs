@@ -140,7 +140,11 @@ public class MatchTests : GameTest
         Shoot(tank);
         Run("wait 0.04");
         Assert.Equal(Overview, camera.position);
-        Assert.Equal(new Quaternion(70.5f, 0, 0, 0), camera.rotation);
+        AssertNear(new Vector3(0, -0.943f, 0.334f), camera.forward);
+
+        Run("wait 2.1");
+        Assert.Same(PlayerTank.gameObject, One<NewcameraView>().UnitPlayer);
+        Assert.Equal(PlayerTank.position + new Vector3(0, 10, 0), camera.position);
     }
 
     [Fact]

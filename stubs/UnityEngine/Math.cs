@@ -64,6 +64,15 @@ namespace UnityEngine
             return new Quaternion(0, MathF.Sin(turn), 0, MathF.Cos(turn)) * new Quaternion(MathF.Sin(tilt), 0, 0, MathF.Cos(tilt));
         }
 
+        /// <summary>Degrees about Z, then about X, then about Y.</summary>
+        public static Quaternion Euler(float x, float y, float z)
+        {
+            float half = MathF.PI / 360;
+            return new Quaternion(0, MathF.Sin(y * half), 0, MathF.Cos(y * half))
+                * new Quaternion(MathF.Sin(x * half), 0, 0, MathF.Cos(x * half))
+                * new Quaternion(0, 0, MathF.Sin(z * half), MathF.Cos(z * half));
+        }
+
         internal static Quaternion Inverse(Quaternion q) => new Quaternion(-q.x, -q.y, -q.z, q.w);
 
         public static Quaternion operator *(Quaternion a, Quaternion b) => new Quaternion(
