@@ -59,9 +59,10 @@ namespace UnityEngine
             {
                 return identity;
             }
-            float turn = MathF.Atan2(forward.x, forward.z) / 2;
-            float tilt = MathF.Atan2(-forward.y, MathF.Sqrt(forward.x * forward.x + forward.z * forward.z)) / 2;
-            return new Quaternion(0, MathF.Sin(turn), 0, MathF.Cos(turn)) * new Quaternion(MathF.Sin(tilt), 0, 0, MathF.Cos(tilt));
+            float degrees = 180 / MathF.PI;
+            float turn = MathF.Atan2(forward.x, forward.z) * degrees;
+            float tilt = MathF.Atan2(-forward.y, MathF.Sqrt(forward.x * forward.x + forward.z * forward.z)) * degrees;
+            return Euler(tilt, turn, 0);
         }
 
         /// <summary>Degrees about Z, then about X, then about Y.</summary>
