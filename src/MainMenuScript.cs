@@ -16,7 +16,7 @@ public class MainMenuScript : MonoBehaviour
     {
         if (GlobalInfo.WinnerRedBlue == 1)
         {
-            var TmpResultWinner = GameObject.Find("OutputWinner").GetComponent<TextMesh>().text = "Blue team win!";
+            GameObject.Find("OutputWinner").GetComponent<TextMesh>().text = "Blue team win!";
             GlobalInfo.WinnerRedBlue = 0;
         }
 
