@@ -43,27 +43,25 @@ public class GameManagerScript : MonoBehaviour
     {
         ViewCamera = false;
         // Создание сетки
-        int c = 0;
-        int b = 0;
+        int column = 0;
+        int row = 0;
+        // Outer loop walks 20 columns along X, inner loop 10 cells along Z; cell [row, column]
+        // sits at (column, 0, row), e.g. [3, 7] at (7, 0, 3).
+        do
         {
-            // Outer loop walks 20 columns along X, inner loop 10 cells along Z; cell [b, c] sits
-            // at (c, 0, b), e.g. [3, 7] at (7, 0, 3).
+            row = 0;
             do
             {
-                b = 0;
-                do
-                {
-                    CeilsField[b, c] = Instantiate(GrainPrefab,
-                        new Vector3(StartPosX, 0.0f, StartPosZ), Quaternion.identity);
-                    StartPosZ = StartPosZ + 1;
-                    b++;
-                } while (b < 10);
+                CeilsField[row, column] = Instantiate(GrainPrefab,
+                    new Vector3(StartPosX, 0.0f, StartPosZ), Quaternion.identity);
+                StartPosZ = StartPosZ + 1;
+                row++;
+            } while (row < 10);
 
-                c++;
-                StartPosX = StartPosX + 1;
-                StartPosZ = 0;
-            } while (c < 20);
-        }
+            column++;
+            StartPosX = StartPosX + 1;
+            StartPosZ = 0;
+        } while (column < 20);
 
         // Each line of this file is a separate JSON object; the main menu creates it when absent.
         SavedPathMaps_Path = Path.Combine(Application.dataPath, "SavedPathMaps.json");
